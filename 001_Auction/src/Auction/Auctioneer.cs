@@ -119,7 +119,7 @@ namespace Auction
 					return;
 				
 				int newPrice = int.Parse (m.getContent ());
-				if (newPrice <= ((Host)myAgent).currentPrice)
+				if (newPrice <= host.Price)
 					return;
 
 				host.Run (m, newPrice);

@@ -13,9 +13,9 @@ namespace Auction
 				Runtime rt = Runtime.instance(); 
 				Profile p = new ProfileImpl();
 				AgentContainer c = rt.createMainContainer(p);
-				c.createNewAgent ("Host", "Auction.Host", new object[2]{ c, "-gui" }).start();
 				for (int i = 0; i < participantsCount; i++)
 				    c.createNewAgent ("Part" + (i+1), "Auction.Participant", new object[3]{ c, "-gui", 700+i*100 }).start();
+				c.createNewAgent ("Host", "Auction.Host", new object[2]{ c, "-gui" }).start();
 			}
 			catch (System.Exception e)
 			{

@@ -58,6 +58,10 @@ namespace Auction
 
 		public void tradeOver(bool isWinner)
 		{
+			if (isWinner)
+				say ("I won at price " + ((Participant)myAgent).currentPrice);
+			else
+				say ("I lost.");
 		}
 
 		public void timeOut()

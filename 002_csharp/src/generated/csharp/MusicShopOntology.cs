@@ -40,5 +40,33 @@ namespace Music
         public static System.String SELL_ITEM = "item";
 
         private static jade.content.onto.Ontology theInstance = new Music.MusicShopOntology();
+
+        private MusicShopOntology() : base(ONTOLOGY_NAME)
+        {
+            jade.content.onto.ConceptSchema item = new jade.content.onto.ConceptSchema(ITEM);
+            item.add(ITEM_PRICE);
+            this.add(item, typeof(Music.Item));
+
+            jade.content.onto.ConceptSchema cd = new jade.content.onto.ConceptSchema(CD);
+            cd.addSuperSchema(item);
+            cd.add(CD_NAME);
+            cd.add(CD_TRACKS);
+            this.add(cd, typeof(Music.Cd));
+
+            jade.content.onto.ConceptSchema track = new jade.content.onto.ConceptSchema(TRACK);
+            track.add(TRACK_NAME);
+            track.add(TRACK_AUTHOR);
+            this.add(track, typeof(Music.Track));
+
+            jade.content.onto.PredicateSchema owns = new jade.content.onto.PredicateSchema(OWNS);
+            owns.add(OWNS_OWNER);
+            owns.add(OWNS_ITEM);
+            this.add(owns, typeof(Music.Owns));
+
+            jade.content.onto.AgentActionSchema sell = new jade.content.onto.AgentActionSchema(SELL);
+            sell.add(SELL_BUYER);
+            sell.add(SELL_ITEM);
+            this.add(sell, typeof(Music.Sell));
+        }
     }
 }
