@@ -60,7 +60,7 @@ namespace Music
                     System.Console.WriteLine(myAgent.getLocalName() + ": Message initialized...");
                     
                     Music.Cd cd = new Music.Cd();
-                    cd.setName("Epc");
+                    cd.setName("Epic");
 
                     Music.Owns predicate = new Music.Owns();
                     predicate.setOwner(receiver);
