@@ -107,14 +107,13 @@ namespace jade.proto
 				return message;
 			}
 
-			/// <summary>Sends msg to the subscriber, in the conversation of its subscription.</summary>
+			/// <summary>Addresses msg to the subscriber, in the conversation of its subscription, and sends it (send copies it).</summary>
 			public void notify(ACLMessage msg)
 			{
-				ACLMessage answer = msg.clone();
-				answer.receivers.Clear();
-				answer.addReceiver(message.getSender());
-				answer.conversationId = message.conversationId;
-				agent.send(answer);
+				msg.receivers.Clear();
+				msg.addReceiver(message.getSender());
+				msg.conversationId = message.conversationId;
+				agent.send(msg);
 			}
 		}
 	}
