@@ -14,11 +14,10 @@ namespace PerfTest
 
     public  override  void setup()
     {
-      int numPairs;
-      numPairs = (int) ((object []) this.getArguments())[2];
+      int pairNumber = (int) this.getArguments()[2];
       say("here");
-      ACLMessage msgT = new ACLMessage( (int) (ACLMessage.SUBSCRIBE));
-      addBehaviour(new InitiatorBehaviour(this,msgT, numPairs));
+      ACLMessage msgT = new ACLMessage(ACLMessage.SUBSCRIBE);
+      addBehaviour(new InitiatorBehaviour(this,msgT, pairNumber));
 
     }
 

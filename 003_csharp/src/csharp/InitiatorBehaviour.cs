@@ -10,7 +10,7 @@ namespace PerfTest
 
   class InitiatorBehaviour:SubscriptionInitiator
   {
-    private int number = 0;
+    private int pairNumber = 0;
 
     private int mesCount = 0;
 
@@ -32,29 +32,27 @@ namespace PerfTest
 
     private int GCMsg = 0;
 
-    private GCAgent gc = null;
+    private GCBehaviour gc = null;
 
         public long getStartTick() {
             return this.StartTick;
         }
 
 
-    public  InitiatorBehaviour(Agent a,ACLMessage msg,int numberT):base(a,msg)
+    public  InitiatorBehaviour(Agent a,ACLMessage msg,int pairNumberT):base(a,msg)
     {
-      number = numberT;
-      gc = new GCAgent(myAgent,100000,this.GCMsg);
+      pairNumber = pairNumberT;
+      gc = new GCBehaviour(myAgent,100000,this.GCMsg);
       myAgent.addBehaviour(gc);
     }
 
     public  override  Vector prepareSubscriptions(ACLMessage subscription)
     {
       Vector inf = new java.util.Vector();
-      ACLMessage msg;
-      msg = new ACLMessage( (int) (ACLMessage.SUBSCRIBE));
+      ACLMessage msg = new ACLMessage(ACLMessage.SUBSCRIBE);
       msg.setContent(this.mesCount.ToString());
       
-      String S = String.Concat("Responder",(number+1).ToString());
-      msg.addReceiver(new AID(S,false));
+      msg.addReceiver(new AID("Responder"+(pairNumber+1),false));
       inf.add(msg);
       return inf;
     }
@@ -64,7 +62,6 @@ namespace PerfTest
     {
       int num = java.lang.Integer.parseInt(inform.getContent());
       mesCount ++;
-      EndTick =  java.lang.System.currentTimeMillis();
       EndTick =  java.lang.System.currentTimeMillis();
       say("AvgTime"+((EndTick-StartTick)/BootStrap.MesCount)+"\n MI = "+mesCount);
     }
@@ -81,14 +78,14 @@ namespace PerfTest
     }
 
 
-    class GCAgent:TickerBehaviour
+    class GCBehaviour:TickerBehaviour
     {
       private Set seen = new HashSet();
       private Set old = new HashSet();
       private int GCMsg = 0;
 
 
-      public  GCAgent(Agent a,long dt, int GCMsgT):base(a,dt)
+      public  GCBehaviour(Agent a,long dt, int GCMsgT):base(a,dt)
       {
         this.GCMsg = GCMsgT;
       }

@@ -32,7 +32,7 @@ namespace PerfTest
 
       private int mesCount = 0;
       
-      private ACLMessage msg = new ACLMessage( (int) (ACLMessage.INFORM));
+      private ACLMessage msg = new ACLMessage(ACLMessage.INFORM);
 
 
       public  clockBehaviour(Agent a,ArrayList subscriptionsP):base(a,0L)
