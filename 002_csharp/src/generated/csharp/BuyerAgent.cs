@@ -71,7 +71,7 @@ namespace Music
                     System.Console.WriteLine(myAgent.getLocalName() + ": Sending request...");
                     myAgent.send(msg);
                     System.Console.WriteLine(((BuyerAgent)myAgent).agentName + ": Waiting for reply...");
-                    jade.lang.acl.ACLMessage reply = ((jade.lang.acl.ACLMessage)myAgent.blockingReceive());
+                    jade.lang.acl.ACLMessage reply = myAgent.blockingReceive();
                     if (reply.getPerformative() == jade.lang.acl.ACLMessage.CONFIRM)
                     {
                         this.say(" Received CONFIRM");

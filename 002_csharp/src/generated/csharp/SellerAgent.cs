@@ -47,7 +47,7 @@ namespace Music
                 try
                 {
                     System.Console.WriteLine(((SellerAgent)myAgent).agentName + ": Waiting for message...");
-                    jade.lang.acl.ACLMessage msg = ((jade.lang.acl.ACLMessage)myAgent.blockingReceive());
+                    jade.lang.acl.ACLMessage msg = myAgent.blockingReceive();
                     System.Console.WriteLine(((SellerAgent)myAgent).agentName + ": Received " + msg.getContent());
                     if (msg.getPerformative() == jade.lang.acl.ACLMessage.QUERY_IF)
                     {
