@@ -42,7 +42,7 @@ namespace Auction
 			say ("initial price is " + Price);
 		}
 
-		public void Run(ACLMessage message, int price)
+		public void newPrice(ACLMessage message, int price)
 		{
 			Price = price;
 			round++;
@@ -122,7 +122,7 @@ namespace Auction
 				if (newPrice <= host.Price)
 					return;
 
-				host.Run (m, newPrice);
+				host.newPrice (m, newPrice);
 			} 
 			else 
 			{
